@@ -75,7 +75,7 @@ namespace MELRONO
             comboResourceType.Enabled = cb_createResourcesFrom3D.Checked;
         }
 
-        private void buttonCancel_Click(object sender, EventArgs e)
+        private void buttonClose_Click(object sender, EventArgs e)
         {
             // save all settings
             Properties.Settings.Default.Save();
