@@ -96,7 +96,7 @@ namespace MELRONO
 
         private void buttonAdd_Click(object sender, EventArgs e)
         {
-            string newStringText = tb_stringInput.Text.ToString();
+            string newStringText = tb_stringInput.Text;
             // Empty input is ignored, but duplicates and whitespace-only strings are accepted as
             // they are.
             if (newStringText.Length > 0)
